@@ -3,6 +3,12 @@ using UnityEngine;
 public static class ConstData{
 	public static float BALL_RADIUS = 0.35473374f;
 
+	public enum BALL_KIND{
+		CUE = 0,
+		EIGHT = 8,
+		NINE = 9,
+	}
+
 	public enum CLEAR_KIND{
 		NONE,
 		COMMON_THREE_FOUL,
@@ -59,6 +65,16 @@ public static class ConstData{
 	/// Stage numbers start at 1, the value InitData writes.
 	/// </summary>
 	public static int NUM_PAZZLE_STAGE = 20;
+
+	/// <summary>
+	/// The wall a bank shot is cast toward; X_MINUS is the one BaseEnemyAI.getDirection falls through to.
+	/// </summary>
+	public enum ROLL_WALL_DIR{
+		Z_MINUS,
+		X_PLUS,
+		Z_PLUS,
+		X_MINUS,
+	}
 
 	public enum TURN_KIND{
 		NONE,

@@ -18,7 +18,7 @@ public class GameChangeTurnPlayerInfoDetector : MonoBehaviour {
 
         // False Turn means the opponent's turn; with the TEST strength the player keeps control of
         // both sides.
-        if ( !turn && strong != (int)ConstData.ENEMY_STRONG.TEST )
+        if ( !turn && strong != (int)ConstData.ENEMY_STRONG.DOUBLE )
         {
             res = false;
             _enemyAI.SetActive(true);

@@ -121,7 +121,7 @@ public class GameEightBallEnemyAI : BaseEnemyAI {
         bool lowG = _eightUI.isLowerGroup();
         int leftBall = GameBallInfoManager.Instance.getGroupBallNumberList(lowG).Count;
         
-        if ( val != (int)ConstData.GAME_MODE.EIGHT )
+        if ( val != (int)ConstData.GAME_MODE.MODE_EIGHTBALL )
         {
             return -1;
         }

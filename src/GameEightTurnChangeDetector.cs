@@ -22,7 +22,7 @@ public class GameEightTurnChangeDetector : MonoBehaviour
         _foulStateKeep = ConstData.FOUL_KIND.NONE;
         _clearStateKeep = ConstData.CLEAR_KIND.NONE;
 
-        if ( field == ConstData.FIELD_STATE.BREAK_SHOT )
+        if ( field == ConstData.FIELD_STATE.BREAKSHOT )
         {
             tKind = detectNextTurnInBreakShot();
         }
@@ -63,7 +63,7 @@ public class GameEightTurnChangeDetector : MonoBehaviour
     /// </summary>
     public ConstData.FIELD_STATE changeBreakShotState(ConstData.FOUL_KIND foulKind, ConstData.FIELD_STATE field)
     {
-        if ( field == ConstData.FIELD_STATE.BREAK_SHOT )
+        if ( field == ConstData.FIELD_STATE.BREAKSHOT )
         {
             return ConstData.FIELD_STATE.OPEN;
         }
@@ -109,7 +109,7 @@ public class GameEightTurnChangeDetector : MonoBehaviour
 
         if ( fl > 0 )
         {
-            _foulStateKeep = (fl==1) ? ConstData.FOUL_KIND.NO_HIT : ConstData.FOUL_KIND.NO_GROUP;
+            _foulStateKeep = (fl==1) ? ConstData.FOUL_KIND.COMMON_NO_HIT : ConstData.FOUL_KIND.EIGHT_NO_HIT_GROUP;
             return ConstData.TURN_KIND.FOUL;
         }
         

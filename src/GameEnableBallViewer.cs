@@ -10,7 +10,7 @@ public class GameEnableBallViewer : MonoBehaviour {
 
 	private void OnEnable() {
 		// エフェクトや表示する理由はないので
-		if(_turnChange.FieldState == ConstData.FIELD_STATE.NONE) return;
+		if(_turnChange.FieldState == ConstData.FIELD_STATE.BREAKSHOT) return;
 		
 		// ボールのリスト
 		List<Ball> ballList = GameBallInfoManager.Instance.BallList;

@@ -51,7 +51,7 @@ public class GameFreeBallArea : MonoBehaviour {
 		// Only hits on the object named Floor move the ball.
 		if(hit.collider == null || hit.collider.name != "Floor") return;
 		// 1点目の時は決めたテーブル上以外をタッチしている場合はキューボールを移動させない
-		if(_changeTurn && _changeTurn.FieldState == ConstData.FIELD_STATE.NONE
+		if(_changeTurn && _changeTurn.FieldState == ConstData.FIELD_STATE.BREAKSHOT
 			&& !UITouchDetector.Instance.isTouchUI(Input.mousePosition, "FreeBreakBallArea", false)) return;
 		
 		// スクリーン座標をワールド座標に変換する

@@ -9,7 +9,7 @@ public class GameFreeCueBallViewer : MonoBehaviour {
 		if(!_mainCamera.gameObject.activeSelf) return;
 		
 		// ファウルでもブレイク前でもない場合非表示
-		if(_turnChange.TurnKind != ConstData.TURN_KIND.FOUL && _turnChange.FieldState != ConstData.FIELD_STATE.NONE) {
+		if(_turnChange.TurnKind != ConstData.TURN_KIND.FOUL && _turnChange.FieldState != ConstData.FIELD_STATE.BREAKSHOT) {
 			_cueMoveImage.SetActive(false);
 			return;
 		}

@@ -19,7 +19,7 @@ public class GameNineTurnChangeDetector : MonoBehaviour
         _foulStateKeep = ConstData.FOUL_KIND.NONE;
         _clearStateKeep = ConstData.CLEAR_KIND.NONE;
 
-        if ( field == ConstData.FIELD_STATE.BREAK_SHOT )
+        if ( field == ConstData.FIELD_STATE.BREAKSHOT )
         {
             tKind = detectNextTurnInBreakShot();
         }
@@ -56,7 +56,7 @@ public class GameNineTurnChangeDetector : MonoBehaviour
 
     public ConstData.FIELD_STATE changeBreakShotState(ConstData.FOUL_KIND foulKind, ConstData.FIELD_STATE field)
     {
-        if ( field == ConstData.FIELD_STATE.BREAK_SHOT )
+        if ( field == ConstData.FIELD_STATE.BREAKSHOT )
         {
             return ConstData.FIELD_STATE.DEFAULT;
         }
@@ -86,7 +86,7 @@ public class GameNineTurnChangeDetector : MonoBehaviour
 
         if ( fl > 0 )
         {
-            _foulStateKeep = (fl==1) ? ConstData.FOUL_KIND.NO_HIT : ConstData.FOUL_KIND.NO_LOWEST;
+            _foulStateKeep = (fl==1) ? ConstData.FOUL_KIND.COMMON_NO_HIT : ConstData.FOUL_KIND.NINE_NO_HIT_MIN;
             return ConstData.TURN_KIND.FOUL;
         }
         

@@ -31,7 +31,7 @@ public class GameTurnChangeDetector : MonoBehaviour {
         int val = PlayerPrefs.GetInt(DataKey.DATAKEY_INT_GAME_MODE);
 
         //Nineball
-        if ( val == (int)ConstData.GAME_MODE.NINE )
+        if ( val == (int)ConstData.GAME_MODE.MODE_NINEBALL )
         {
             _turnKind = _nineTurnChange.changeTurn(_fieldState);
             _foulKind = _nineTurnChange.updateFoulState(_turnKind);
@@ -39,7 +39,7 @@ public class GameTurnChangeDetector : MonoBehaviour {
             _fieldState = _nineTurnChange.changeBreakShotState(_foulKind,_fieldState);
         }
         //Eightball
-        else if ( val == (int)ConstData.GAME_MODE.EIGHT )
+        else if ( val == (int)ConstData.GAME_MODE.MODE_EIGHTBALL )
         {
             _turnKind = _eightTurnChange.changeTurn(_fieldState);
             _foulKind = _eightTurnChange.updateFoulState(_turnKind);
