@@ -59,7 +59,7 @@ public class GameScene
     public BGMManager bgm;
     public FadeManager fade;
     public readonly Dictionary<GameState.STATE, VisibleObject> screens = new Dictionary<GameState.STATE, VisibleObject>();
-    readonly List<GameSingleState> states = new List<GameSingleState>();
+    public readonly List<GameSingleState> states = new List<GameSingleState>();
 
     public static GameObject Make(string name, GameObject parent = null)
     {
@@ -89,7 +89,7 @@ public class GameScene
     {
         GameObject go = Make(name, ui);
         go.SetActive(false);
-        return go.AddComponent<T>().Wire("_canvasGroup", go.AddComponent<CanvasGroup>()).Wire("_fadeSec", 2f).Wire("_viewSec", 0.5f);
+        return go.AddComponent<T>().Wire("_canvasGroup", go.AddComponent<CanvasGroup>()).Wire("_fadeSec", 0.25f).Wire("_viewSec", 0.25f);
     }
 
     public static GameScene Build()

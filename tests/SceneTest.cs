@@ -47,6 +47,7 @@ public abstract class SceneTest
     protected void Shoot(float value = 0.5f)
     {
         RunTo(GameState.STATE.SHOT);
+        EngineHost.Frame();
         scene.slider.value = value;
         scene.powerSlider.changePowerSlider();
         scene.powerSlider.shotPowerSlider();
