@@ -84,6 +84,20 @@ public abstract class SceneTest
         EngineHost.Frames(2);
     }
 
+    // Puts an object on a state's screen, and takes it off on another's, as the scene's screens would.
+    protected static void OnScreen(GameScene s, GameObject go, GameState.STATE show, GameState.STATE hide)
+    {
+        go.SetActive(false);
+        screenList(s, show, "_visibleList").Add(go);
+        screenList(s, hide, "_disableList").Add(go);
+    }
+
+    static System.Collections.Generic.List<GameObject> screenList(GameScene s, GameState.STATE st, string field)
+    {
+        return (System.Collections.Generic.List<GameObject>)typeof(VisibleObject)
+            .GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(s.screens[st]);
+    }
+
     protected static int Played(AudioSource source, string clip)
     {
         return source.oneShots.Count(c => c.name == clip);
