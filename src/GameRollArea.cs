@@ -101,9 +101,10 @@ public class GameRollArea : MonoBehaviour
         {
             rad += Mathf.PI;
         }
-        // A point 1 unit along -x from the pivot gives 90°, along +x gives 270°, straight along +z
-        // gives 180°.
+        // A point 1 unit along +x from the pivot gives 90°, along -x gives 270°, straight along +z
+        // gives 0°.
         float angle = (rad / Mathf.PI) * 180;
+        angle -= 180;
 
         if (angle < 0)
         {

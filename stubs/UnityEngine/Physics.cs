@@ -120,7 +120,8 @@ namespace UnityEngine
         public Collider collider { get { return gameObject.GetComponent<Collider>(); } }
     }
 
-    // Queries over the active colliders; a cast ignores a collider it starts inside.
+    // Queries over the active colliders; a cast ignores a collider it starts inside. Triggers are not
+    // hit, as the project's physics settings have it (queries hit triggers: off).
     public static class Physics
     {
         public const int DefaultRaycastLayers = ~(1 << 2);
@@ -141,7 +142,7 @@ namespace UnityEngine
             bool found = false;
             foreach (Collider c in EngineHost.liveComponents<Collider>().ToList())
             {
-                if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
+                if (!c.enabled || c.isTrigger || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
                 if (!c.cast(ray, radius, out float distance, out Vector3 point) || distance > maxDistance) continue;
                 if (found && distance >= hitInfo.distance) continue;
                 hitInfo = new RaycastHit { collider = c, point = point, distance = distance };
