@@ -20,6 +20,7 @@ public static class Program
         EngineHost.LoadScene("Game");
 
         if (!EngineHost.RunUntil(() => scene.state.getState() == GameState.STATE.SHOT)) return fail("no shot");
+        EngineHost.Frame();
         scene.slider.value = 0.5f;
         scene.powerSlider.changePowerSlider();
         scene.powerSlider.shotPowerSlider();
