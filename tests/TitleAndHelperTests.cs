@@ -177,6 +177,7 @@ public class TitleAndHelperTests : SceneTest
             expand = Make("ExpandButton").AddComponent<ButtonExpand>();
             expand.screenRect = new Rect(0f, 0f, 100f, 100f);
             Make("EventSystem").AddComponent<EventSystem>();
+            Make("TouchDetector").AddComponent<UITouchDetector>();
             off = Make("OffImage").AddComponent<Image>();
             toggle = Make("Toggle").AddComponent<Toggle>();
             return toggle.gameObject.AddComponent<ToggleButton>().Wire("_offImage", off).Wire("_toggle", toggle);
@@ -184,9 +185,7 @@ public class TitleAndHelperTests : SceneTest
         EngineHost.Frame();
         Assert.True(File.Exists(shot));
         Assert.Equal(0, expand.vertexCount);
-        List<RaycastResult> hits = new List<RaycastResult>();
-        EventSystem.current.RaycastAll(new PointerEventData(EventSystem.current) { position = new Vector2(50f, 50f) }, hits);
-        Assert.Equal("ExpandButton", hits.Single().gameObject.name);
+        Assert.Equal(new[] { "ExpandButton" }, UITouchDetector.Instance.getTouchUINameList(new Vector3(50f, 50f, 0f)));
 
         Assert.True(view.enabled);
         EngineHost.Frame();
