@@ -64,7 +64,6 @@ namespace UnityEngine
         public void SetColor(string name, Color value) { _colors[name] = value; }
         public Color GetColor(string name) { Color c; return _colors.TryGetValue(name, out c) ? c : Color.white; }
         public void SetTexture(string name, Texture value) { _textures[name] = value; }
-        public Texture GetTexture(string name) { Texture t; return _textures.TryGetValue(name, out t) ? t : null; }
     }
 
     // Each renderer gets its own material the first time it is asked for one.

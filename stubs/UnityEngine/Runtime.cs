@@ -139,11 +139,9 @@ namespace UnityEngine
         {
             string path = url.StartsWith("file://") ? url.Substring(7) : url;
             if (File.Exists(path)) bytes = File.ReadAllBytes(path);
-            else error = "File not found: " + path;
         }
 
         public byte[] bytes { get; private set; }
-        public string error { get; private set; }
         public bool isDone { get { return true; } }
 
         public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s.Replace('+', ' ')); }
