@@ -241,7 +241,8 @@ public class GameScene
 
         GameObject shotObj = Make("ShotInit");
         shotObj.SetActive(false);
-        s.shotInit = shotObj.AddComponent<GameBallShotInit>().Wire("_clearArea", s.clearArea).Wire("_uiEight", s.eightUI);
+        s.shotInit = shotObj.AddComponent<GameBallShotInit>().Wire("_clearArea", s.clearArea).Wire("_uiEight", s.eightUI)
+            .Wire("_goalList", s.pockets);
         GameObject sliderObj = Make("PowerSlider", ui);
         s.slider = sliderObj.AddComponent<Slider>();
         s.cueImage = Make("CueImage", sliderObj);

@@ -12,6 +12,9 @@ public class GameBallShotInit : MonoBehaviour
     [SerializeField]
     private GameRemainEightBallUIManager _uiEight;
 
+    [SerializeField]
+    private List<GameStageGoal> _goalList;
+
     public GameBallShotInit()
     {
     }
@@ -47,6 +50,8 @@ public class GameBallShotInit : MonoBehaviour
 
         // 汎用球と手球以外のクリア球を消して空にする.
         _clearArea.initClearBallList();
+        // ポケットごとの落ちた球も空にする.
+        _goalList.ForEach(goal => goal.GoalNumberList.Clear());
     }
 
     /// <summary>

@@ -16,8 +16,8 @@ public class GameStageGoal : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Marks the ball as pocketed and keeps its number; the list is never cleared here, so it grows
-	/// over the game.
+	/// Marks the ball as pocketed and keeps its number; GameBallShotInit empties the list where a shot
+	/// starts, so it holds the balls of this shot.
 	/// </summary>
 	public void OnTriggerEnter(Collider col) {
 		Ball tBall = col.GetComponent<Ball>();

@@ -31,10 +31,10 @@ public class EightBallTests : SceneTest
 
     bool[] legal { get { return Enumerable.Range(0, 16).Select(n => scene.shotInit.isRightTargetBall(n)).ToArray(); } }
 
-    // The player breaks pocketing the 15, then pockets the whole low group and calls pocket 4 for the 8.
-    void clearLowGroupAndCall(int pocket = 4)
+    // The player breaks pocketing a ball (the 15), then pockets the whole low group and calls a pocket (4) for the 8.
+    void clearLowGroupAndCall(int pocket = 4, int breakBall = 15)
     {
-        shot(1, 15);
+        shot(1, breakBall);
         shot(1, 1, 2, 3, 4, 5, 6, 7);
         RunTo(GameState.STATE.SELECT_HOLE);
         scene.holeToggles[pocket].isOn = true;
@@ -154,6 +154,7 @@ public class EightBallTests : SceneTest
     [InlineData("eight on the open table", TURN.CLEAR, CLEAR.EIGHT_GROUP_YIET, false)]
     [InlineData("eight with the group left", TURN.CLEAR, CLEAR.EIGHT_GROUP_YIET, false)]
     [InlineData("eight in another pocket", TURN.CLEAR, CLEAR.EIGHT_ANOTHER_POCKET, false)]
+    [InlineData("eight down on the break, its pocket called later, another pocket", TURN.CLEAR, CLEAR.EIGHT_ANOTHER_POCKET, false)]
     [InlineData("eight with the cue ball", TURN.CLEAR, CLEAR.EIGHT_SAME_TIMING_POCKET, false)]
     [InlineData("eight in the called pocket", TURN.CLEAR, CLEAR.EIGHT_POCKET, true)]
     [InlineData("another group first", TURN.FOUL, CLEAR.NONE, false)]
@@ -165,11 +166,12 @@ public class EightBallTests : SceneTest
             case "eight on the open table": this.shot(1, 15); this.shot(1, 8); break;
             case "eight with the group left": this.shot(1, 15); this.shot(1, 1); this.shot(2, 8); break;
             case "another group first": this.shot(1, 15); this.shot(1, 1); this.shot(12); break;
+            case "eight down on the break, its pocket called later, another pocket": clearLowGroupAndCall(0, 8); break;
             default: clearLowGroupAndCall(); break;
         }
-        if (shot == "eight in another pocket" || shot == "eight with the cue ball" || shot == "eight in the called pocket")
+        if (shot.Contains("another pocket") || shot == "eight with the cue ball" || shot == "eight in the called pocket")
         {
-            if (shot == "eight in another pocket") { Shoot(); Hit(scene.Ball(8)); Pocket(scene.Ball(8), 1); StopAll(); }
+            if (shot.Contains("another pocket")) { Shoot(); Hit(scene.Ball(8)); Pocket(scene.Ball(8), 1); StopAll(); }
             if (shot == "eight with the cue ball") { Shoot(); Hit(scene.Ball(8)); Pocket(scene.Ball(8), 4); Pocket(scene.cueBall.GetComponent<Ball>()); StopAll(); }
             if (shot == "eight in the called pocket") { Shoot(); Hit(scene.Ball(8)); Pocket(scene.Ball(8), 4); StopAll(); }
         }
