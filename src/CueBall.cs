@@ -178,8 +178,8 @@ public class CueBall : BaseCueBall
         Ball b = col.gameObject.GetComponent<Ball>();
         if (b)
         {
-            Vector3 otherPos = col.transform.localPosition;
-            Vector3 myPos = this.gameObject.transform.localPosition;
+            Vector3 otherPos = col.transform.position;
+            Vector3 myPos = this.gameObject.transform.position;
             float dx = otherPos.x - myPos.x;
             float dz = otherPos.z - myPos.z;
             float absX = Mathf.Abs(dx);
@@ -203,7 +203,7 @@ public class CueBall : BaseCueBall
             }
             myPos.z -= moveZ;
             myPos.x -= moveX;
-            this.gameObject.transform.localPosition = myPos;
+            this.gameObject.transform.position = myPos;
         }
     }
 

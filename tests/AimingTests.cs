@@ -201,12 +201,15 @@ public class AimingTests : SceneTest
     {
         LoadGame();
         RunTo(GameState.STATE.SHOT);
-        GameObject other = Make("Ball7", scene.cueBallParent);
-        other.AddComponent<Ball>();
-        other.transform.localPosition = scene.cueBall.transform.localPosition + new Vector3(0.1f, 0.05f, 0f);
-        Vector3 before = scene.cueBall.transform.localPosition;
-        EngineHost.Collide("OnCollisionStay", scene.cueBall, other);
-        Assert.Equal(before + new Vector3(-0.01f, 0f, 0f), scene.cueBall.transform.localPosition);
+        // Left on the 9, mostly along the table's length: it moves 0.01 straight away from the 9, at its height.
+        Vector3 offset = new Vector3(0.1f, 0f, -0.5f);
+        scene.cueBall.transform.position = scene.Ball(9).transform.position + offset;
+        Vector3 before = scene.cueBall.transform.position;
+        EngineHost.Collide("OnCollisionStay", scene.cueBall, scene.Ball(9).gameObject);
+        Vector3 moved = scene.cueBall.transform.position - before;
+        Assert.Equal(0f, moved.y, 4);
+        Assert.Equal(0.02f * offset.x, moved.x, 4);
+        Assert.Equal(0.02f * offset.z, moved.z, 4);
     }
 
     [Fact]
