@@ -48,8 +48,8 @@ public class GameEnemyHardAI : MonoBehaviour {
 			
 			// 比較するための値を算出
 			float tempMin = baseTheta - theta;
-			// Folds differences above 180 so the shorter way round is compared.
-			tempMin = tempMin > 180 ? 360 - tempMin : tempMin;
+			// Folds differences above 180 and below -180 so the shorter way round is compared.
+			tempMin = tempMin > 180 ? 360 - tempMin : tempMin < -180 ? 360 + tempMin : tempMin;
 			
 			// Ties do not skip, so a later goal with an equal difference wins.
 			if(Mathf.Abs(min) < Mathf.Abs(tempMin)) continue;

@@ -97,7 +97,8 @@ public class EnemyTests : SceneTest
     [InlineData(0)]
     [InlineData(1)]
     [InlineData(2)]
-    public void TheNineBallOpponentAimsAtTheLowestBallByItsStrength(int strong)
+    [InlineData(2, true)]
+    public void TheNineBallOpponentAimsAtTheLowestBallByItsStrength(int strong, bool pocketAcrossZero = false)
     {
         loadWithEnemy(0, strong);
         playerBreaks();
@@ -106,6 +107,13 @@ public class EnemyTests : SceneTest
         scene.Ball(1).transform.position = one;
         // The 2 stands in the straight line's way, a little to its left.
         scene.Ball(2).transform.position = cue + new Vector3(1.067f, 0f, 2.848f);
+        if (pocketAcrossZero)
+        {
+            // The 2 is the lowest ball, at 1.4°; pocket 0 lies 18° off that heading across 0°, pocket 1 55° off it.
+            scene.ballInfo.removeBall(scene.Ball(1));
+            scene.cueBall.transform.position = new Vector3(-3.2f, 0f, -4f);
+            one = scene.Ball(2).transform.position = new Vector3(-3f, 0f, 4f);
+        }
         RunTo(GameState.STATE.MOVE_BALL, 200);
 
         float yaw = scene.cuePivot.transform.localEulerAngles.y;
@@ -120,7 +128,7 @@ public class EnemyTests : SceneTest
         if (strong == 2)
         {
             // The pocket nearest in angle from the ball is the top right one; the cue aims one ball's width behind.
-            Vector3 pocket = scene.pockets[1].transform.position;
+            Vector3 pocket = scene.pockets[pocketAcrossZero ? 0 : 1].transform.position;
             Vector3 ghost = one - (pocket - one).normalized * (2f * ConstData.BALL_RADIUS);
             Assert.Equal(heading(cue, ghost), yaw, 2);
         }
