@@ -23,8 +23,8 @@ public class AdvertiseManager : MonoBehaviour {
 	/// <param name="streamAssetsImagePath">StreamAssetsImagePath.</param>
 	private IEnumerator Share(string text, string url, string streamAssetsImagePath) {
 		// Streaming assets can sit inside the app package on some platforms, so they are read
-		// through WWW rather than File.
-		WWW www = new WWW(streamAssetsImagePath);
+		// through WWW rather than File; a plain file path gets the file:// scheme WWW needs.
+		WWW www = new WWW(streamAssetsImagePath.Contains("://") ? streamAssetsImagePath : "file://" + streamAssetsImagePath);
 		yield return www;
 
 		// The share call takes a file path, so the image is copied to the cache first, overwriting

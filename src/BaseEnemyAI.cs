@@ -87,11 +87,11 @@ public abstract class BaseEnemyAI : MonoBehaviour {
         int mask = LayerMask.GetMask( new string[]{"Bumper"} );
         Physics.SphereCast( r1, ConstData.BALL_RADIUS, out hit1, maxDis, mask);
         Physics.SphereCast( r2, ConstData.BALL_RADIUS, out hit2, maxDis, mask);
-        Debug.Log("cueHit:"+hit1.collider.name+" thit:"+hit2.collider.name+" layer:"+mask);
+        Debug.Log("cueHit:"+hit1.collider?.name+" thit:"+hit2.collider?.name+" layer:"+mask);
         Debug.Log("cue:"+_cuePivot.transform.position+" target:"+target+" dirVect:"+dirVect);
         
-        if ( hit1.collider.name != "Bumper" ||
-             hit2.collider.name != "Bumper" )
+        if ( hit1.collider?.name != "Bumper" ||
+             hit2.collider?.name != "Bumper" )
         {
             return theta;
         }
@@ -117,7 +117,7 @@ public abstract class BaseEnemyAI : MonoBehaviour {
             float cueBumpDirX = _cuePivot.transform.localPosition.x - hit1.point.x;
             float tBumpDirX = target.x - hit2.point.x;
             float boundDz = (hit1.point.z - hit2.point.z) / ( 1.0f + tBumpDirX / cueBumpDirX );
-            wp.z += boundDz;
+            wp.z -= boundDz;
         }
 
         Debug.Log("wallPos:"+wp);

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// CueBallクラス.
@@ -19,6 +20,11 @@ public class CueBall : BaseCueBall
     /// 配置位置をセレクトしたかのフラグ
     /// </summary>
     private bool _selectCollision;
+
+    /// <summary>
+    /// 配置中に重なっている物.
+    /// </summary>
+    private HashSet<Collider> _selectColliders = new HashSet<Collider>();
 
     /// <summary>
     /// ボールとの接触を判定中かどうか.
@@ -237,12 +243,20 @@ public class CueBall : BaseCueBall
             return;
         }
 
+        _selectColliders.Add(col);
         _selectCollision = true;
         changeCueBallColor(Color.red);
     }
 
     void OnTriggerExit(Collider col)
     {
+        // The flag stays while the ball still overlaps anything else.
+        _selectColliders.Remove(col);
+        if (_selectColliders.Count > 0)
+        {
+            return;
+        }
+
         _selectCollision = false;
         changeCueBallColor(_defaultColor);
     }

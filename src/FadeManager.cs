@@ -78,7 +78,7 @@ public class FadeManager : MonoBehaviour
 		// Holding back activation keeps the old scene under the opaque overlay while the new one
 		// loads.
 		async.allowSceneActivation = false;
-		yield return ( async.progress >= 0.9f );
+		while( async.progress < 0.9f) yield return null;
 		async.allowSceneActivation = true;
 
 		yield return null;

@@ -25,8 +25,9 @@ public class GameCueCameraRollArea : MonoBehaviour {
 		// ドラッグを始めた場所のUIの名前を保存
 		if(_mouseStartUIName == string.Empty) {
 			List<string> nameList = UITouchDetector.Instance.getTouchUINameList(Input.mousePosition);
-			// Only the topmost UI under the pointer is used, and an empty list throws here.
-			_mouseStartUIName = nameList[0];
+			// Only the topmost UI under the pointer is used; with none, null keeps the drag from
+			// being looked up again.
+			_mouseStartUIName = nameList.Count > 0 ? nameList[0] : null;
 		}
 		if(_mouseStartUIName != "CueCameraRollArea") return;
 

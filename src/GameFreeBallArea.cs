@@ -42,6 +42,7 @@ public class GameFreeBallArea : MonoBehaviour {
 			}
 			return;
 		}
+		_okSpendTime = 0f;
 		
 		// 描画をするときだけ
 		if(GameState.Instance.getState() != GameState.STATE.SHOT) return;

@@ -15,10 +15,14 @@ public class SoundButton : MonoBehaviour {
 		} else {
 			_toggle.isOn = true;
 		}
+		// The toggle calls only on a change, so the next call is the user's whether or not Start
+		// changed it.
+		_init = true;
 	}
 	
 	public void clickSoundButton(bool on){
-		// The first call is ignored. Later calls apply the toggle state and save it.
+		// A call while Start sets the saved state is ignored. Later calls apply the toggle state and
+		// save it.
 		if ( !_init) {
 			_init = true;
 			return;

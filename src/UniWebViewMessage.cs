@@ -7,7 +7,7 @@ public struct UniWebViewMessage{
 		this.rawMessage = rawMessage;
 
 		string[] separator = new string[]{"://"};
-		string[] urlComponents = rawMessage.Split(separator, System.StringSplitOptions.None);
+		string[] urlComponents = rawMessage.Split(separator, 2, System.StringSplitOptions.None);
 		if (urlComponents.Length >= 2) {
 			scheme = urlComponents[0];
 

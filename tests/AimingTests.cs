@@ -154,22 +154,38 @@ public class AimingTests : SceneTest
         Assert.Equal(-5f, scene.cueBall.transform.position.z, 2);
 
         EngineHost.Trigger("OnTriggerEnter", scene.cueBall, scene.Ball(1).gameObject);
+        EngineHost.Trigger("OnTriggerEnter", scene.cueBall, scene.Ball(2).gameObject);
         Assert.Equal(Color.red, scene.cueBall.GetComponent<Renderer>().material.color);
         EngineHost.ReleaseMouse();
         EngineHost.Frames(30);
         Assert.True(freeArea.gameObject.activeSelf);
         Assert.False(scene.slider.interactable || cameraButton.interactable);
 
+        // Off one ball and out of the floor's trigger, still on the other.
+        EngineHost.Trigger("OnTriggerExit", scene.cueBall, scene.Ball(2).gameObject);
+        scene.cueBall.SendMessage("OnTriggerExit", GameObject.Find("Floor").GetComponent<Collider>());
+        EngineHost.Frames(30);
+        Assert.Equal(Color.red, scene.cueBall.GetComponent<Renderer>().material.color);
+        Assert.True(freeArea.gameObject.activeSelf);
         EngineHost.Trigger("OnTriggerExit", scene.cueBall, scene.Ball(1).gameObject);
         EngineHost.Frames(10);
         Assert.True(freeArea.gameObject.activeSelf);
         Assert.True(scene.slider.interactable && cameraButton.interactable);
+
+        // A short drag where no UI lies starts the 0.2 s again.
+        EngineHost.PressMouse(onScreen(new Vector3(2f, -0.35f, 3f)));
+        Assert.Empty(UITouchDetector.Instance.getTouchUINameList(Input.mousePosition));
+        EngineHost.Frames(2);
+        EngineHost.ReleaseMouse();
+        EngineHost.Frames(10);
+        Assert.True(freeArea.gameObject.activeSelf);
         EngineHost.Frames(5);
         Assert.False(freeArea.gameObject.activeSelf);
         Assert.True(roll.gameObject.activeSelf);
         Assert.False(scene.cueBall.GetComponent<Collider>().isTrigger);
         Assert.True(scene.cueBall.GetComponent<Rigidbody>().useGravity);
         Assert.Equal(Color.white, scene.cueBall.GetComponent<Renderer>().material.color);
+        NoErrors();
     }
 
     [Fact]

@@ -78,6 +78,7 @@ public class SoundAndDisplayTests : SceneTest
             go.AddComponent<InitData>();
             t = Make("SoundToggle", go).AddComponent<Toggle>();
             b = t.gameObject.AddComponent<SoundButton>().Wire("_toggle", t);
+            t.onValueChanged = b.clickSoundButton;
         });
         EngineHost.LoadScene("Title");
         EngineHost.Frame();
@@ -93,22 +94,20 @@ public class SoundAndDisplayTests : SceneTest
         startApp(out toggle, out button);
         Assert.True(toggle.isOn);
         Assert.Equal(1f, AudioListener.volume);
-        button.clickSoundButton(true); // the toggle's first call, when the screen opens
 
         toggle.isOn = false;
-        button.clickSoundButton(false);
         Assert.Equal(0f, AudioListener.volume);
         Assert.Equal(-80f, PlayerPrefs.GetFloat(DataKey.DATAKEY_FLOAT_SOUND));
         toggle.isOn = true;
-        button.clickSoundButton(true);
         Assert.Equal(1f, AudioListener.volume);
         toggle.isOn = false;
-        button.clickSoundButton(false);
 
         EngineHost.Reset();
         startApp(out toggle, out button);
         Assert.Equal(0f, AudioListener.volume);
         Assert.False(toggle.isOn);
+        toggle.isOn = true;
+        Assert.Equal(1f, AudioListener.volume);
     }
 
     [Theory]

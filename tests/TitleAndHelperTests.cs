@@ -299,6 +299,9 @@ public class TitleAndHelperTests : SceneTest
         Assert.Equal("billiards", message.scheme);
         Assert.Equal("open/stage", message.path);
         Assert.Equal(new Dictionary<string, string> { { "name", "Nine Ball" }, { "level", "3" } }, message.args);
+        UniWebViewMessage link = new UniWebViewMessage("billiards://share?url=https://example.com/a");
+        Assert.Equal("share", link.path);
+        Assert.Equal("https://example.com/a", link.args["url"]);
         UniWebViewMessage bad = new UniWebViewMessage("no scheme here");
         Assert.Null(bad.scheme);
         Assert.Null(bad.args);

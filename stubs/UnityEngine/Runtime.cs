@@ -137,11 +137,11 @@ namespace UnityEngine
     {
         public WWW(string url)
         {
-            string path = url.StartsWith("file://") ? url.Substring(7) : url;
-            if (File.Exists(path)) bytes = File.ReadAllBytes(path);
+            // A local file is read only through a file:// address; anything else fails with no bytes.
+            if (url.StartsWith("file://") && File.Exists(url.Substring(7))) bytes = File.ReadAllBytes(url.Substring(7));
         }
 
-        public byte[] bytes { get; private set; }
+        public byte[] bytes { get; private set; } = new byte[0];
         public bool isDone { get { return true; } }
 
         public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s.Replace('+', ' ')); }

@@ -58,7 +58,10 @@ namespace UnityEngine.UI
 
     public class Toggle : Selectable
     {
-        public bool isOn = true;
+        bool _isOn = true;
+        // The scene's On Value Changed: called only when the value changes.
+        public System.Action<bool> onValueChanged;
+        public bool isOn { get { return _isOn; } set { if (_isOn == value) return; _isOn = value; if (onValueChanged != null) onValueChanged(value); } }
     }
 
     public class Slider : Selectable
