@@ -67,31 +67,26 @@ public class SoundAndDisplayTests : SceneTest
         NoErrors();
     }
 
-    void startApp(out Toggle toggle, out SoundButton button)
+    Toggle startApp()
     {
         Toggle t = null;
-        SoundButton b = null;
         EngineHost.RegisterScene("Title", () =>
         {
             GameObject go = Make("Title");
             go.AddComponent<SoundManager>();
             go.AddComponent<InitData>();
             t = Make("SoundToggle", go).AddComponent<Toggle>();
-            b = t.gameObject.AddComponent<SoundButton>().Wire("_toggle", t);
-            t.onValueChanged = b.clickSoundButton;
+            t.onValueChanged = t.gameObject.AddComponent<SoundButton>().Wire("_toggle", t).clickSoundButton;
         });
         EngineHost.LoadScene("Title");
         EngineHost.Frame();
-        toggle = t;
-        button = b;
+        return t;
     }
 
     [Fact]
     public void TheSoundToggleMutesUnmutesAndTheSavedVolumeIsAppliedAtTheNextStart()
     {
-        Toggle toggle;
-        SoundButton button;
-        startApp(out toggle, out button);
+        Toggle toggle = startApp();
         Assert.True(toggle.isOn);
         Assert.Equal(1f, AudioListener.volume);
 
@@ -103,7 +98,7 @@ public class SoundAndDisplayTests : SceneTest
         toggle.isOn = false;
 
         EngineHost.Reset();
-        startApp(out toggle, out button);
+        toggle = startApp();
         Assert.Equal(0f, AudioListener.volume);
         Assert.False(toggle.isOn);
         toggle.isOn = true;
