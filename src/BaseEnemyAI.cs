@@ -23,7 +23,7 @@ public abstract class BaseEnemyAI : MonoBehaviour {
         // adds a tiny amount to the distance.
         if ( dx == 0 )
         {
-            dx = (float)0.0001;
+            dx = 0.0001f;
         }
         
         float result = Mathf.Sqrt(dx*dx + dz*dz);
@@ -43,7 +43,7 @@ public abstract class BaseEnemyAI : MonoBehaviour {
 
         if ( dx == 0 )
         {
-            dx = (float)0.0001;
+            dx = 0.0001f;
         }
 
         // Atan covers only half a turn, so adding PI when dx is positive extends it to a full

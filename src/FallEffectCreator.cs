@@ -52,7 +52,7 @@ public class FallEffectCreator : MonoBehaviour {
 
 	private void createEffect(int num){
 		for(int i = 0; i < num; i++){
-			GameObject obj = Instantiate(_prefab, _parent.transform) as GameObject;
+			GameObject obj = Instantiate(_prefab, _parent.transform);
 			// worldPositionStays false keeps the local position and scale set below relative to
 			// the parent.
 			obj.transform.SetParent (_parent.transform, false);

@@ -71,7 +71,7 @@ public class GameBallCreator : MonoBehaviour
     public void revivalBall(int number)
     {
         Vector3 pos = new Vector3(0f, 0f, 0f);
-        GameObject ball = UnityEngine.Object.Instantiate(_prefab, _parent.transform) as GameObject;
+        GameObject ball = UnityEngine.Object.Instantiate(_prefab, _parent.transform);
         // Passing false keeps the local transform values, so the localPosition set next is
         // relative to the rack parent.
         ball.transform.SetParent(_parent.transform, false);

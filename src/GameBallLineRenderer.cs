@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 
 /// <summary>
 /// ゴーストボールから発射する方向を表示するクラス.
@@ -87,7 +86,7 @@ public class GameBallLineRenderer : MonoBehaviour
 
         // Maps the cut angle onto the follow length, with 80° giving the full length. Example: a
         // 40° cut gives 3 * 40/80 = 1.5, leaving 1.5 for the object ball line.
-        float hitDist = MAX_LINE_LENGTH * (radianSub / ((float)Math.PI * 80.0f / 180.0f));
+        float hitDist = MAX_LINE_LENGTH * (radianSub / (Mathf.PI * 80.0f / 180.0f));
 
         if (hitDist <= 0)
         {

@@ -47,7 +47,7 @@ public class GameEnableBallViewer : MonoBehaviour {
 			Vector2 ballScreenPos = calcEffectPosition(ballList[i].gameObject);
 
 			// 対象ボールの位置にラベルを表示
-			GameObject eObj = Instantiate(_prefab, _parent.transform) as GameObject;
+			GameObject eObj = Instantiate(_prefab, _parent.transform);
 			eObj.transform.SetParent(_parent.transform);
 			eObj.transform.localPosition = ballScreenPos;
 		}

@@ -55,7 +55,7 @@ public class GameLineRenderer : MonoBehaviour
 
         // Converts the parent's Y rotation from degrees to radians. The direction below uses (sin,
         // cos), so 0° points along +Z.
-        float radian = (float)(Mathf.PI * rotateY) / 180f;
+        float radian = Mathf.PI * rotateY / 180f;
         float sinRad = Mathf.Sin(radian);
         float cosRad = Mathf.Cos(radian);
 

@@ -27,7 +27,7 @@ public class GameNineBallCreator : BaseGameBallCreator
         {
             // 追加処理
             Vector3 pos = calcNineBallPosition(i);
-            GameObject ball = UnityEngine.Object.Instantiate(prefab, parent.transform) as GameObject;
+            GameObject ball = UnityEngine.Object.Instantiate(prefab, parent.transform);
             ball.transform.SetParent(parent.transform, false);
             ball.transform.localPosition = pos;
 

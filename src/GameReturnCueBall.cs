@@ -33,7 +33,7 @@ public class GameReturnCueBall : MonoBehaviour
         if (_clearArea.hasClearBall(0) == true)
         {
             Vector3 pos = new Vector3(0f, 0f, 0f);
-            GameObject ball = UnityEngine.Object.Instantiate(_prefab, _parent.transform) as GameObject;
+            GameObject ball = UnityEngine.Object.Instantiate(_prefab, _parent.transform);
             ball.transform.SetParent(_parent.transform, false);
             ball.transform.localPosition = pos;
 

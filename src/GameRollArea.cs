@@ -52,7 +52,7 @@ public class GameRollArea : MonoBehaviour
             {
                 tmpVector = Input.mousePosition;
             }
-            List<string> tmpNameList = UITouchDetector.Instance.getTouchUINameList((Vector3)tmpVector);
+            List<string> tmpNameList = UITouchDetector.Instance.getTouchUINameList(tmpVector);
             if (tmpNameList.Count > 0)
             {
                 _mouseStartUIName = tmpNameList[0];
