@@ -31,7 +31,7 @@ public class GameCommonTurnChangeDetector : MonoBehaviour {
         return false;
     }
 
-    public int getPokectBallCount()
+    public int getPocketBallCount()
     {
         return _clearArea.getClearBallListCount();
     }

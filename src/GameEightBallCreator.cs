@@ -41,7 +41,7 @@ public class GameEightBallCreator : BaseGameBallCreator {
         for (int i = 0; i < NUM_CREATE_BALL; i++)
         {
             // 追加処理
-            Vector3 pos = calcNineBallPosition(i);
+            Vector3 pos = calcEightBallPosition(i);
             GameObject ball = UnityEngine.Object.Instantiate(prefab, parent.transform);
             ball.transform.SetParent(parent.transform, false);
             ball.transform.localPosition = pos;
@@ -66,8 +66,8 @@ public class GameEightBallCreator : BaseGameBallCreator {
     /// <summary>
     /// ボールの位置.
     /// </summary>
-    /// <returns>The nine ball position.</returns>
-    private Vector3 calcNineBallPosition(int index)
+    /// <returns>The eight ball position.</returns>
+    private Vector3 calcEightBallPosition(int index)
     {
 		float r = 0.37187502f;
 		float z = 0.625f;

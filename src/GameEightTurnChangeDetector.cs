@@ -146,7 +146,7 @@ public class GameEightTurnChangeDetector : MonoBehaviour
         {
             // When more than one ball dropped with the eight, the shot loses if it included a
             // group ball or the cue ball.
-            if ( _commonTurn.getPokectBallCount() > 1 )
+            if ( _commonTurn.getPocketBallCount() > 1 )
             {
                 //自分グループの球が残っている
                 if ( _eightFoul.isAnyMoreGroupBall() )

@@ -22,7 +22,7 @@ public class GameTurnEyecatchChanger : BaseEyecatchChanger
     }
 
     //リストから持ってくる数値は、ダブルスだったら順番が変更されるので
-    private int getClearMessage()
+    private int getTurnMessage()
     {
         // Same index scheme as the name label: 0 or 1 by turn plus 2 for strength 3, so a false
         // turn with strength 3 gives 3.

@@ -77,10 +77,10 @@ public class QuestionSimulateLineRenderer : MonoBehaviour {
     //２点間の距離
     private float calcDistance(Vector3 hitpos, Vector3 center)
     {
-        float XdistSqr = hitpos.x - center.x;
-        float ZdistSqr= hitpos.z - center.z;
+        float distX = hitpos.x - center.x;
+        float distZ = hitpos.z - center.z;
         // Only X and Z count, so height does not lengthen the line; e.g. dx 3, dz 4 gives 5.
-        float distance = Mathf.Sqrt(XdistSqr * XdistSqr + ZdistSqr * ZdistSqr);
+        float distance = Mathf.Sqrt(distX * distX + distZ * distZ);
         return distance;
     }
 

@@ -5,23 +5,23 @@ public class SimulateCueBall : BaseCueBall
     public override void shotBall()
     {
         //Pivotから、回転ベクトル方向にキューボールを動かす
-        float rotateZ = QuesitionSimulateBallInfoManager.Instance.CuePivot.transform.localEulerAngles.y;
-        float limitedRotateZ = 0;
+        float rotateY = QuesitionSimulateBallInfoManager.Instance.CuePivot.transform.localEulerAngles.y;
+        float limitedRotateY = 0;
 
-        Debug.Log("rotateZ:" + rotateZ);
+        Debug.Log("rotateY:" + rotateY);
 
         //向きの調整
-        limitedRotateZ = 360f - rotateZ + 90f;
+        limitedRotateY = 360f - rotateY + 90f;
 
         //360°表記に
-        if (limitedRotateZ >= 360f)
+        if (limitedRotateY >= 360f)
         {
             // Pivot yaw is 0 to 360, so one subtraction brings the angle back into range.
-            limitedRotateZ -= 360f;
+            limitedRotateY -= 360f;
         }
 
         //move
-        float radian = limitedRotateZ * Mathf.PI / 180f;
+        float radian = limitedRotateY * Mathf.PI / 180f;
 
         // Yaw 0 gives 90 degrees and a push along +Z; yaw 90 gives 0 degrees and a push along +X.
         float radianX = Mathf.Cos(radian) * Power;

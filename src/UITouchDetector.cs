@@ -68,8 +68,8 @@ public class UITouchDetector : MonoBehaviour {
 		EventSystem.current.RaycastAll(eventData, results);         
 
 		List<string> nameList = new List<string>();
-		for(int Counter = 0;Counter < results.Count;Counter++){
-			nameList.Add( results[Counter].gameObject.name );
+		for(int nCounter = 0;nCounter < results.Count;nCounter++){
+			nameList.Add( results[nCounter].gameObject.name );
 		}
 		return nameList;
 	}
