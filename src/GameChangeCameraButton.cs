@@ -8,12 +8,9 @@ public class GameChangeCameraButton : MonoBehaviour {
 	[SerializeField] private List<GameObject> _cueViewList;
 
 	/// <summary>
-	/// Toggles between the main view and the cue view; the defaultData rect is not applied.
+	/// Toggles between the main view and the cue view.
 	/// </summary>
 	public void clickChangeCameraButton() {
-		// ビューポートはデフォルトのデータを保存(変更すると以降の処理が上手く動かない可能性があるため)
-		Rect defaultData = new Rect(0.0f, 0.0f, 1.0f, 1.0f);
-		
 		// カメラを切り替える
 		if(_mainCamera.gameObject.activeSelf) {
 			changeView(false);

@@ -74,8 +74,6 @@ public class GameEightBallCreator : BaseGameBallCreator {
 
 		float x = 0f;
 		float y = 0f;
-		float xx = 0f;
-		float zz = 0f;
 
 		// Indices 0–14 map onto a 5-row triangle. x is the column offset in half-ball widths and y
 		// is the row relative to the centre row.
@@ -116,7 +114,7 @@ public class GameEightBallCreator : BaseGameBallCreator {
             y *= -1.0f;
         }
 
-		return new Vector3(xx + (r * x), 0, zz + (z * y));
+		return new Vector3(r * x, 0, z * y);
     }
 
     /// <summary>
