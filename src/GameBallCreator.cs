@@ -47,12 +47,12 @@ public class GameBallCreator : MonoBehaviour
         int gameMode = PlayerPrefs.GetInt(DataKey.DATAKEY_INT_GAME_MODE);
 
         // 9ball
-        if (gameMode == 0)
+        if (gameMode == (int)ConstData.GAME_MODE.MODE_NINEBALL)
         {
             _nineBallCreator.createBalls(_prefab, _parent, _ballTextureList);
         }
         // 8ball
-        else if (gameMode == 1)
+        else if (gameMode == (int)ConstData.GAME_MODE.MODE_EIGHTBALL)
         {
             _eightBallCreator.createBalls(_prefab, _parent, _ballTextureList);
         }

@@ -64,7 +64,7 @@ public class GameBallShotInit : MonoBehaviour
     public bool isRightTargetBall(int number)
     {
         int mode = PlayerPrefs.GetInt(DataKey.DATAKEY_INT_GAME_MODE);
-        if (mode == 0)
+        if (mode == (int)ConstData.GAME_MODE.MODE_NINEBALL)
         {
             // In nine-ball, only the lowest numbered ball on the table is legal.
             int row = GameBallInfoManager.Instance.searchMinBallNumber();
@@ -73,7 +73,7 @@ public class GameBallShotInit : MonoBehaviour
                 return true;
             }
         }
-        else if (mode == 1)
+        else if (mode == (int)ConstData.GAME_MODE.MODE_EIGHTBALL)
         {
             if(_uiEight.PlayerLowBall == 0)
             {

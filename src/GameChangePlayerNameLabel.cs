@@ -29,7 +29,7 @@ public class GameChangePlayerNameLabel : MonoBehaviour
             doubles = 1;
         }
         int change = 0;
-        if (tmpStrong == 3)
+        if (tmpStrong == (int)ConstData.ENEMY_STRONG.DOUBLE)
         {
             change = 2;
         }

@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// On enable, hides the player-only objects and starts the computer opponent when it is the
-/// opponent's turn, unless the strength setting is TEST.
+/// opponent's turn, unless the strength setting is DOUBLE.
 /// </summary>
 public class GameChangeTurnPlayerInfoDetector : MonoBehaviour {
     [SerializeField] GameTurnChangeDetector _changeTurn;
@@ -16,7 +16,7 @@ public class GameChangeTurnPlayerInfoDetector : MonoBehaviour {
         bool res = true;
         int strong = PlayerPrefs.GetInt(DataKey.DATAKEY_INT_GAME_ENEMY_STRONG);
 
-        // False Turn means the opponent's turn; with the TEST strength the player keeps control of
+        // False Turn means the opponent's turn; with the DOUBLE strength the player keeps control of
         // both sides.
         if ( !turn && strong != (int)ConstData.ENEMY_STRONG.DOUBLE )
         {

@@ -41,7 +41,7 @@ public class GameEnableBallViewer : MonoBehaviour {
 			// エイトボールで8番ボールになった場合
 			int tGameMode = PlayerPrefs.GetInt(DataKey.DATAKEY_INT_GAME_MODE);
 			// In eight-ball, the 8 ball is skipped once groups are set.
-			if(tGameMode == 1 && ballNumber == 8 && _turnChange.FieldState != ConstData.FIELD_STATE.DEFAULT) continue;
+			if(tGameMode == (int)ConstData.GAME_MODE.MODE_EIGHTBALL && ballNumber == 8 && _turnChange.FieldState != ConstData.FIELD_STATE.DEFAULT) continue;
 			
 			// ボールの位置にカメラの切り替えが発生しても良いように最新のワールド座標を用意する
 			Vector2 ballScreenPos = calcEffectPosition(ballList[i].gameObject);

@@ -60,7 +60,7 @@ public class GameEnemyAI : MonoBehaviour {
 	private BaseEnemyAI getBrain() {
 		int gameMode = PlayerPrefs.GetInt(DataKey.DATAKEY_INT_GAME_MODE);
 		// Mode 0 is nine-ball; any other stored value falls through to the eight-ball brain.
-		if(gameMode == 0) return _nineAI;
+		if(gameMode == (int)ConstData.GAME_MODE.MODE_NINEBALL) return _nineAI;
 		return _eightAI;
 	}
 

@@ -118,7 +118,7 @@ public class GameLineRenderer : MonoBehaviour
     {
         int gameMode = PlayerPrefs.GetInt(DataKey.DATAKEY_INT_GAME_MODE);
         // freeballは常に我々の判定結果を真として表示する
-        if (gameMode == 2)
+        if (gameMode == (int)ConstData.GAME_MODE.MODE_PAZZLE)
         {
             return true;
         }

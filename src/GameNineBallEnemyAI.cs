@@ -15,12 +15,12 @@ public class GameNineBallEnemyAI : BaseEnemyAI {
 		float tTheta = calcBallTheta(tBall.transform.position);
 		
 		// 一番数字が小さいボールと枠を使った角度を求める
-		if(strongLevel == 2) {
+		if(strongLevel == (int)ConstData.ENEMY_STRONG.HARD) {
 			int gNum = -1;
 			tTheta = _hardAI.calcTheta(tBall, tTheta, out gNum);
 		}
 		// 一番数字が小さいボールをシルエットから角度を求める
-		else if(strongLevel == 1) {
+		else if(strongLevel == (int)ConstData.ENEMY_STRONG.NORMAL) {
 			tTheta = _normalAI.calcTheta(tTheta, tBall.BallNumber);
 		}
 		

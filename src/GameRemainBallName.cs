@@ -18,7 +18,7 @@ public class GameRemainBallName : MonoBehaviour
     private void Start()
     {
         int playStrong = PlayerPrefs.GetInt(DataKey.DATAKEY_INT_GAME_ENEMY_STRONG);
-        if (playStrong == 3)
+        if (playStrong == (int)ConstData.ENEMY_STRONG.DOUBLE)
         {
             _playerName.text = _doublesName;
             return;

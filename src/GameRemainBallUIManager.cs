@@ -15,11 +15,11 @@ public class GameRemainBallUIManager : MonoBehaviour
     private void OnEnable()
     {
         int gameMode = PlayerPrefs.GetInt(DataKey.DATAKEY_INT_GAME_MODE);
-        if (gameMode == 0)
+        if (gameMode == (int)ConstData.GAME_MODE.MODE_NINEBALL)
         {
             _nineBallUI.gameObject.SetActive(true);
         }
-        else if (gameMode == 1)
+        else if (gameMode == (int)ConstData.GAME_MODE.MODE_EIGHTBALL)
         {
             _eightBallUI.gameObject.SetActive(true);
         }
@@ -34,12 +34,12 @@ public class GameRemainBallUIManager : MonoBehaviour
             return;
         }
         int gameMode = PlayerPrefs.GetInt(DataKey.DATAKEY_INT_GAME_MODE);
-        if (gameMode == 0)
+        if (gameMode == (int)ConstData.GAME_MODE.MODE_NINEBALL)
         {
             _nineBallUI.changeBallUI(number, view);
             return;
         }
-        if (gameMode == 1)
+        if (gameMode == (int)ConstData.GAME_MODE.MODE_EIGHTBALL)
         {
             _eightBallUI.changeBallUI(number, view);
             return;

@@ -31,11 +31,11 @@ public class GameReturnFootSpot : MonoBehaviour
 
         // Nine-ball restores the pocketed ball only after a foul. Eight-ball restores it whenever
         // the field state is not default.
-        if (mode == 0 && isReviveNineBall() == true)
+        if (mode == (int)ConstData.GAME_MODE.MODE_NINEBALL && isReviveNineBall() == true)
         {
             revive = true;
         }
-        else if (mode == 1 && isReviveEightBall() == true)
+        else if (mode == (int)ConstData.GAME_MODE.MODE_EIGHTBALL && isReviveEightBall() == true)
         {
             revive = true;
         }

@@ -10,7 +10,7 @@ public class GameRuleButton : MonoBehaviour {
 	public void clickRuleButton() {
 		int gameMode = PlayerPrefs.GetInt(DataKey.DATAKEY_INT_GAME_MODE);
 		
-		if(gameMode == 0) {
+		if(gameMode == (int)ConstData.GAME_MODE.MODE_NINEBALL) {
 			_nineRule.SetActive(true);
 		} else {
 			_eightRule.SetActive(true);

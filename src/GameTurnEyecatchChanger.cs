@@ -36,7 +36,7 @@ public class GameTurnEyecatchChanger : BaseEyecatchChanger
 
         int shift = 0;
 
-        if (strong == 3)
+        if (strong == (int)ConstData.ENEMY_STRONG.DOUBLE)
         {
             shift = 2;
         }

@@ -35,14 +35,14 @@ public class GameTurnUIViewer : MonoBehaviour
         var ballNumberList = GameBallInfoManager.Instance.getGroupBallNumberList(lower);
 
         bool tmpTurn = _changeTurn.Turn;
-        if (playStrong == 3)
+        if (playStrong == (int)ConstData.ENEMY_STRONG.DOUBLE)
         {
             // With strength 3 the turn counts as true, so the flag depends only on the group
             // count.
             tmpTurn = true;
         }
         //8ボールで残ボールを全部取ったら穴を選択するフラグを立てる
-        if ((mode == 1) && tmpTurn && ballNumberList.Count <= 0)
+        if ((mode == (int)ConstData.GAME_MODE.MODE_EIGHTBALL) && tmpTurn && ballNumberList.Count <= 0)
         {
             // Written on every enable so a previous turn's flag never carries over.
             PlayerPrefsX.SetBool(DataKey.DATAKEY_BOOL_GAME_SELECT_HOLE, true);

@@ -61,7 +61,7 @@ public class ResultWinnerVisible : MonoBehaviour {
         int turnIndex = _turnChange.Turn ? 0 : 1;
 
         //クリアの場合は、値を上書き
-        if (difficulty == 3)
+        if (difficulty == (int)ConstData.ENEMY_STRONG.DOUBLE)
         {
             // Difficulty 3 always counts as the player's win, whatever the turn.
             isPlayer = true;
