@@ -231,7 +231,7 @@ public class TitleAndHelperTests : SceneTest
     [Fact]
     public void AnimatedEffectsPlayAsTheirOwnersSay()
     {
-        Animator roll = null, hole = null, once = null, delayed = null;
+        Animator hole = null, once = null, delayed = null;
         Image rollImage = null;
         List<Sprite> sprites = new List<Sprite> { new Sprite { name = "a" }, new Sprite { name = "b" } };
         GameObject holeObj = null, delayedObj = null;
